@@ -118,9 +118,8 @@ public class PlayerManager : MonoBehaviour {
             // shifts by 0.1 for 40 points in all.
             points += 20;
             if (stageManager.stageColorFlag == 1) {
-                // Points text refreshes only in the other branch, so here it updates on the next
-                // refresh.
                 stageManager.onCoroutine = true;
+                stageManager.EarnPoints();
             } else {
                 alpha -= 0.1f;
                 points += 20;
@@ -135,6 +134,7 @@ public class PlayerManager : MonoBehaviour {
             
             if (stageManager.stageColorFlag == -1) {
                 stageManager.onCoroutine = true;
+                stageManager.EarnPoints();
             } else {
                 alpha += 0.1f;
                 points += 20;

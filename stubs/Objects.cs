@@ -49,7 +49,10 @@ namespace UnityEngine {
         }
 
         public bool activeSelf { get; private set; } = true;
-        public bool activeInHierarchy => activeSelf && !dying && !dead && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        public bool activeInHierarchy => Active(false);
+
+        /// <summary>Active in the hierarchy; an object destroyed this frame counts only evenDying.</summary>
+        internal bool Active(bool evenDying) => activeSelf && !dead && (evenDying || !dying) && (transform.parent == null || transform.parent.gameObject.Active(evenDying));
         internal override bool gone => dead;
 
         public void SetActive(bool value) {

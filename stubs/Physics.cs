@@ -64,7 +64,7 @@ namespace UnityEngine {
         internal static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 
         static List<T> Live<T>() where T : Component {
-            return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().Where(Engine.Runs).ToList();
+            return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().Where(c => Engine.Runs(c)).ToList();
         }
 
         internal static void Step(float dt) {
@@ -98,8 +98,8 @@ namespace UnityEngine {
                 } else if (trigger) {
                     Both(a, b, "OnTriggerEnter2D");
                 } else {
-                    Engine.SendTo(a.gameObject, "OnCollisionEnter2D", Hit(b));
-                    Engine.SendTo(b.gameObject, "OnCollisionEnter2D", Hit(a));
+                    Engine.SendTo(a.gameObject, "OnCollisionEnter2D", Hit(b), true);
+                    Engine.SendTo(b.gameObject, "OnCollisionEnter2D", Hit(a), true);
                 }
             }
             foreach (var (a, b) in contacts.Where(p => !now.Contains(p) && (p.Item1.isTrigger || p.Item2.isTrigger)).ToList()) {
@@ -111,8 +111,8 @@ namespace UnityEngine {
         static Collision2D Hit(Collider2D c) => new Collision2D { gameObject = c.gameObject, rigidbody = c.attachedRigidbody, collider = c };
 
         static void Both(Collider2D a, Collider2D b, string message) {
-            Engine.SendTo(a.gameObject, message, b);
-            Engine.SendTo(b.gameObject, message, a);
+            Engine.SendTo(a.gameObject, message, b, true);
+            Engine.SendTo(b.gameObject, message, a, true);
         }
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) {
