@@ -64,7 +64,7 @@ namespace UnityEngine {
         internal static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 
         static List<T> Live<T>() where T : Component {
-            return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().Where(c => Engine.Runs(c)).ToList();
+            return Engine.objects.SelectMany(o => o.components).OfType<T>().Where(c => Engine.Runs(c)).ToList();
         }
 
         internal static void Step(float dt) {
