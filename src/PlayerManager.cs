@@ -50,7 +50,7 @@ public class PlayerManager : MonoBehaviour {
             if (loseCount % 2 == 0) {
                 animator.SetTrigger("AdTrigger");
             } else animator.SetTrigger("LoseTrigger");
-            GameObject PlayerEffectObject = Instantiate(playerLoseEffect, transform.position, playerLoseEffect.transform.rotation) as GameObject;
+            GameObject PlayerEffectObject = Instantiate(playerLoseEffect, transform.position, playerLoseEffect.transform.rotation);
             var Main = PlayerEffectObject.GetComponent<ParticleSystem>().main;
             Main.startColor = new Color(alpha, alpha, alpha, 255);
             stageManager.SaveYourPoints();
@@ -92,7 +92,7 @@ public class PlayerManager : MonoBehaviour {
                 alpha -= 0.175f;
                 points += 10;
                 stageManager.EarnPoints();
-                GameObject effectObject = Instantiate(effect, ball.transform.position, Quaternion.identity) as GameObject;
+                GameObject effectObject = Instantiate(effect, ball.transform.position, Quaternion.identity);
                 var Main = effectObject.GetComponent<ParticleSystem>().main;
                 Main.startColor = new Color(0.0f, 0.0f, 0.0f, ball.alphasArray[1] + 0.25f);
                 // The hit effect lasts 0.28 s.
@@ -103,7 +103,7 @@ public class PlayerManager : MonoBehaviour {
                 alpha += 0.175f;
                 points += 10;
                 stageManager.EarnPoints();
-                GameObject effectObject = Instantiate(effect, ball.transform.position, ball.transform.rotation) as GameObject;
+                GameObject effectObject = Instantiate(effect, ball.transform.position, ball.transform.rotation);
                 var Main = effectObject.GetComponent<ParticleSystem>().main;
                 Main.startColor = new Color(0.0f, 0.0f, 0.0f, ball.alphasArray[0]);
                 Destroy(effectObject, 0.28f);
