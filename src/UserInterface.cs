@@ -16,8 +16,7 @@ public class UserInterface : MonoBehaviour {
                 break;
             case "ValueOfPointsText":
                 // Shows the stored best score, 0 when none is saved.
-                int i = PlayerPrefs.GetInt("Points");
-                uiText.text = "" + i;
+                uiText.text = "" + PlayerPrefs.GetInt("Points");
                 break;
         }
     }
